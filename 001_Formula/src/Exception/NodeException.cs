@@ -1,0 +1,14 @@
+using System;
+
+namespace Formula.Exception
+{
+    public class NodeException : ApplicationException
+    {
+        /// <summary>
+        /// Carries no message or inner exception.
+        /// </summary>
+        public NodeException()
+        {
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using Formula.Node;
+using System;
+
+namespace FormulaOperator.Logical {
+	/// <summary>
+	/// Negates EqualNode's string comparison, so the result is TRUE if any argument's text differs
+	/// from the first.
+	/// </summary>
+	public class NotEqualNode : AbstractOperatorNode {
+		private static string[] signature = { "<>" };
+		public override string[] Signature {
+			get {
+				return NotEqualNode.signature;
+			}
+		}
+
+		public override Type[] ArgCheckList {
+			get {
+				return new Type[] { typeof(Variable.NumberNode), typeof(Variable.NumberNode) };
+			}
+		}
+
+		public override Type ReturnNode {
+			get {
+				return typeof(Variable.BoolNode);
+			}
+		}
+		public override bool IsPermitLeftNodeBlank {
+			get {
+				return false;
+			}
+		}
+		public override string Note {
+			get { return "右辺と左辺とそれぞれ数値として評価し、左辺≠右辺のときTRUEを返します。"; }
+		}
+		/// <summary>
+		/// Although ArgCheckList asks for numbers, the values are compared as text, so 1.0 and 1
+		/// count as different.
+		/// </summary>
+		protected override INode execute() {
+
+			bool isTrue = true;
+			string right = null;
+			foreach (var node in Args) {
+				var node2 = (IValueNode)node.eval();
+				string left = ((IValueNode)node2).Value.ToString();
+
+				if (right == null) {
+					right = left;
+				} else {
+					isTrue = (left == right);
+					if (!isTrue) {
+						break;
+					}
+				}
+			}
+
+			var result = new Variable.BoolNode();
+			result.Value = !isTrue;
+			return result;
+		}
+
+		public override int priority {
+			get {
+				return -1;
+			}
+		}
+	}
+}
