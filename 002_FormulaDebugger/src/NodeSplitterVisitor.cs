@@ -1,4 +1,3 @@
-using Formula.Constant;
 using Formula.Node;
 
 namespace FormulaDebugger

@@ -30,6 +30,14 @@ namespace Formula.Node
         public int nodeId { get; set; }
 
         /// <summary>
+        /// 親をたどった最上位のノードを返却する
+        /// </summary>
+        public INode getRootNode()
+        {
+            return ParentNode == null ? this : ParentNode.getRootNode();
+        }
+
+        /// <summary>
         /// 抽象メソッド
         /// </summary>
         public abstract INode eval();

@@ -4,10 +4,9 @@ using System.Numerics;
 using System.Text.RegularExpressions;
 
 using Formula;
-using Formula.Exceptions;
+using Formula.Exception;
 using Formula.Node;
 using Formula.Node.Impl;
-using Formula.Parser;
 
 using FormulaOperator.Variable;
 

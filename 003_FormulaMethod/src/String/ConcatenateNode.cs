@@ -3,10 +3,9 @@ using System.Linq;
 using System.Text;
 
 using Formula;
-using Formula.Exceptions;
+using Formula.Exception;
 using Formula.Node;
 using Formula.Node.Impl;
-using Formula.Parser;
 
 using FormulaOperator.Variable;
 

@@ -2,10 +2,9 @@ using System;
 using System.Numerics;
 
 using Formula;
-using Formula.Exceptions;
+using Formula.Exception;
 using Formula.Node;
 using Formula.Node.Impl;
-using Formula.Parser;
 
 using FormulaOperator.Variable;
 

@@ -5,10 +5,9 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 
 using Formula;
-using Formula.Exceptions;
+using Formula.Exception;
 using Formula.Node;
 using Formula.Node.Impl;
-using Formula.Parser;
 
 using FormulaOperator.Variable;
 

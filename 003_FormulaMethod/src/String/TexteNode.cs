@@ -1,10 +1,9 @@
 using System;
 
 using Formula;
-using Formula.Exceptions;
+using Formula.Exception;
 using Formula.Node;
 using Formula.Node.Impl;
-using Formula.Parser;
 
 using FormulaOperator.Variable;
 
