@@ -63,6 +63,7 @@ namespace Formula
             // the old root as its left argument, giving a left-leaning tree that the precedence
             // visitors later reshape.
             INode root = null;
+            LastNode = null;
 
             while (Formula.MoveNext())
             {
@@ -84,12 +85,12 @@ namespace Formula
                 {
                     //LetfNodeありなし両方でチェックする
                     var operatorNodeInfo = OperatorTable[normalizeWord].Where( a => ((IOperatorNode)a.sample).IsPermitLeftNodeBlank == 
-                        ( LastNode == null || (LastNode is IOperatorNode && ! (LastNode is IBracketNode) && !(LastNode is ISeparatorNode) ) ) ).SingleOrDefault();
+                        ( LastNode == null || (LastNode is IOperatorNode && ! (LastNode is IBracketNode) ) ) ).SingleOrDefault();
 
                     // A symbol can have both a prefix and an infix form. The prefix form is chosen
                     // when nothing precedes it or the previous node is an operator other than a
-                    // bracket or separator, e.g. the second minus in 1 - -2. If no form matches,
-                    // the first registered one is used.
+                    // bracket, e.g. the second minus in 1 - -2 or the minus in round(1,-2). If no
+                    // form matches, the first registered one is used.
                     operatorNodeInfo = operatorNodeInfo ?? OperatorTable[normalizeWord][0];
 
                     target = (INode)operatorNodeInfo.assembly.CreateInstance(operatorNodeInfo.type.FullName);

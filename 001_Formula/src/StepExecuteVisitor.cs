@@ -26,9 +26,12 @@ namespace Formula
 
             if (this.currentNode is IFunctionNode)
             {
+                // メソッドは括弧と区切りを除いた引数を見る
+                var args = currentNode is IMethodNode ? ((IMethodNode)currentNode).FormatArgs : ((IFunctionNode)currentNode).Args;
+
                 //　現ノードの引数がすべて値ノードであることを確認する
                 var allValueNode = true;
-                foreach (var arg in ((IFunctionNode)currentNode).Args)
+                foreach (var arg in args)
                 {
                     if (arg == null)
                     {
@@ -44,7 +47,7 @@ namespace Formula
                 // 引数ノードを　StepExecuteVisitor で実行する
                 if (!allValueNode)
                 {
-                    foreach (var arg in ((IFunctionNode)currentNode).Args)
+                    foreach (var arg in args)
                     {
                         var sv = new StepExecuteVisitor();
                         sv.Execute(arg, isUpdate);

@@ -34,7 +34,7 @@ namespace FormulaMethod.Math
 					+ "例)\r\n"
 					+ "round(456.456 , -3) = 0\r\n"
 					+ "round(456.456 , -2) = 500\r\n"
-					+ "round(456.456 , -1) = 450\r\n"
+					+ "round(456.456 , -1) = 460\r\n"
 					+ "round(456.456 , 0)  = 456\r\n"
 					+ "round(456.456 , 1)  = 456.5\r\n"
 					+ "round(456.456 , 2)  = 456.46\r\n"

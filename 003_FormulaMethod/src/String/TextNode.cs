@@ -36,7 +36,7 @@ namespace FormulaMethod.String
             get
             {
                 Type[] ret = {  
-                                typeof(DateTimeNode),
+                                typeof(IValueNode),
                                 typeof(WordNode)
                             };
                 return ret;

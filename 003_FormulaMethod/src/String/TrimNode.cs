@@ -66,7 +66,7 @@ namespace FormulaMethod.String
             if (FormatArgs.Count > 1) { throw new System.ArgumentException(); }
 
             // 引数を登録
-            ret = FormatArgs[0];
+            ret = FormatArgs[0].eval();
             // string.Trim removes all Unicode whitespace at both ends, including full-width spaces
             // and line breaks.
             string arg0 = ((IValueNode)ret).Value.ToString().Trim();

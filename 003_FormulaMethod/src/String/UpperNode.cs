@@ -65,7 +65,7 @@ namespace FormulaMethod.String
             if (FormatArgs.Count > 1) { throw new System.ArgumentException(); }
 
             // 引数を登録
-            ret = FormatArgs[0];
+            ret = FormatArgs[0].eval();
             // Invariant casing keeps the result independent of the machine's culture settings.
             string arg0 = ((IValueNode)ret).Value.ToString().ToUpperInvariant();
 
