@@ -66,7 +66,9 @@ namespace FormulaDebugger
             // Setting the hidden box's text triggers dummyTextBox_TextChanged, which colours it;
             // its Rtf is then copied back so the visible box never flickers through partial
             // colouring.
-            dummyTextBox.Text = this.Text;
+            // Mono's Rtf ends the last line with a paragraph mark, which comes back as a trailing
+            // line break; it is dropped so that breaks do not pile up at the end on every edit.
+            dummyTextBox.Text = this.Text.TrimEnd('\n');
             this.Rtf = dummyTextBox.Rtf;
             // Rtf assignment moves the caret, so the position saved before the rewrite is put
             // back.

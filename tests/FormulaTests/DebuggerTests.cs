@@ -34,9 +34,12 @@ namespace FormulaTests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        private void type(string formula)
+        /// <summary>
+        /// Types key by key over the selection.
+        /// </summary>
+        private void type(string keys)
         {
-            control<FormulaTextBox>("formulaTextBox").Text = formula;
+            foreach (var key in keys) control<FormulaTextBox>("formulaTextBox").SelectedText = key.ToString();
         }
 
         [Fact]
@@ -69,7 +72,7 @@ namespace FormulaTests
         {
             type("1+");
             Assert.Equal("左辺、もしくは右辺が指定されていません。", control<TextBox>("errorTextBox").Text);
-            type("1+1");
+            type("1");
             Assert.Equal("", control<TextBox>("errorTextBox").Text);
         }
 
@@ -83,7 +86,8 @@ namespace FormulaTests
             control<Button>("executeButton").PerformClick();
             Assert.Equal("11", control<TextBox>("resultTextBox").Text);
 
-            type("x/0");
+            control<FormulaTextBox>("formulaTextBox").Select(1, 4);
+            type("/0");
             Assert.Equal("5", grid.Rows[0].Cells[1].Value);
             control<Button>("executeButton").PerformClick();
             Assert.Equal(new DivideByZeroException().Message, control<TextBox>("resultTextBox").Text);
