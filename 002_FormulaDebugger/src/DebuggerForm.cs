@@ -234,7 +234,8 @@ namespace FormulaDebugger
         /// </summary>
         private IValueNode createValueNode(string text)
         {
-            var info = builder.Parser.ValueTable.Where(v => Regex.IsMatch(text.Trim().ToUpper(), v.Key)).Select(v => v.Value).FirstOrDefault();
+            var keyword = text.Trim().ToUpper();
+            var info = builder.Parser.ValueTable.Where(v => Regex.IsMatch(keyword, v.Key)).Select(v => v.Value).FirstOrDefault();
             var node = info == null ? new WordNode() : (IValueNode)info.assembly.CreateInstance(info.type.FullName);
             node.Value = info == null ? text : text.Trim();
             return node;

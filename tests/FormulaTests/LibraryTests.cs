@@ -178,8 +178,7 @@ namespace FormulaTests
         [Fact]
         public void ValuesAreReadByTheirPatterns()
         {
-            var tree = (IFunctionNode)Engine.Analyze("concatenate(12.5,TRUE,\"t\",v,date(2015,1,2))").Tree;
-            var args = ((IMethodNode)tree).FormatArgs;
+            var args = ((IMethodNode)Engine.Analyze("concatenate(12.5,TRUE,\"t\",v,date(2015,1,2))").Tree).FormatArgs;
 
             Assert.Equal(new[] { typeof(NumberNode), typeof(BoolNode), typeof(WordNode), typeof(VariableNode), typeof(FormulaMethod.Date.DateNode) }, args.Select(a => a.GetType()));
             Assert.IsType<DateTimeNode>(args[4].eval());
