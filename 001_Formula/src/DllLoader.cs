@@ -56,14 +56,21 @@ namespace Formula
             foreach (FileInfo f in d.GetFiles("*.dll", SearchOption.TopDirectoryOnly))
             {
                 // Every top-level .dll in the folder is loaded, including this library's own
-                // assembly when the default path is used.
-                var a = Assembly.LoadFrom(f.FullName);
+                // assembly when the default path is used. A file that is not an assembly, such as
+                // a native DLL, is skipped.
+                Assembly a;
+                try { a = Assembly.LoadFrom(f.FullName); }
+                catch (BadImageFormatException) { continue; }
+                // An assembly whose dependencies cannot be resolved still yields the types that loaded.
+                Type[] types;
+                try { types = a.GetTypes(); }
+                catch (ReflectionTypeLoadException e) { types = e.Types; }
                 //dll内のクラスを走査し、INodeを実装している場合は取り込みます
-                foreach (Type c in a.GetTypes())
+                foreach (Type c in types)
                 {
                     // Only public classes that implement INode are kept. If several assemblies
                     // supply the same type, the first one loaded is kept.
-                    if (c.IsClass && c.IsPublic && !DllTable.ContainsKey(c))
+                    if (c != null && c.IsClass && c.IsPublic && !DllTable.ContainsKey(c))
                         if (c.GetInterface(typeof(INode).FullName) != null)
                             DllTable.Add(c, a);
                 }

@@ -107,12 +107,13 @@ namespace Formula
                             //開始括弧という事はインデックス演算子とかでしかありえない
                             var p2 = new FormulaParser();
                             // An opening bracket parses its contents with a nested parser sharing
-                            // the same tables and word stream. The outer loop therefore resumes
+                            // the same tables, word stream and variable list. The outer loop therefore resumes
                             // after the matching closing bracket.
                             p2.MethodTable = MethodTable;
                             p2.OperatorTable = OperatorTable;
                             p2.ValueTable = ValueTable;
                             p2.Formula = Formula;
+                            p2.VariableList = VariableList;
                             var r2 = p2.parse();
                             //最終ノード位置によって左の括弧は位置を記録していくので、子の最終ノード位置が変わったら親も変わる
                             if (p2.LastNode != null) target.endPosition = p2.LastNode.endPosition;

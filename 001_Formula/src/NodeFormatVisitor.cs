@@ -60,9 +60,9 @@ namespace Formula
 
                     //ヘッダを作成
                     var header = Header.Replace("└", "　").Replace("├", "│");
-                    // Here the first and middle arguments get ├, including a single argument; only
-                    // a last argument after the first gets └.
-                    if (i == 0) header += "├";
+                    // The first and middle arguments get ├, and the last one, or a single one, gets └.
+                    if (i == 0 && ((IMethodNode)Target).FormatArgs.Count == 1) header += "└";
+                    else if (i == 0) header += "├";
                     else if (i == ((IMethodNode)Target).FormatArgs.Count - 1) header += "└";
                     else header += "├";
 

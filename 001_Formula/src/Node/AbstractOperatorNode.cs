@@ -23,24 +23,23 @@ namespace Formula.Node
         /// <returns></returns>
         public IOperatorNode getPriorityParentNode()
         {
-            // Returns the highest ancestor in the chain of operator parents whose priority does
-            // not exceed this node's, stopping at a non-operator parent or the root.
+            // Returns the highest ancestor in the chain of operator parents whose priority is not
+            // below this node's, stopping at a non-operator parent or the root.
             var parentNode = (INode)this;
             while (true)
             {
-                if (this.ParentNode == null)
-                    return this;
+                if (parentNode.ParentNode == null)
+                    return (IOperatorNode)parentNode;
 
                 if (!(parentNode.ParentNode is IOperatorNode))
                     return (IOperatorNode)parentNode;
 
                 // Strictly greater stops the climb; equal priorities keep climbing, which groups
-                // equal operators to the left.
+                // equal operators to the left. Each step compares this node's own priority.
                 if (this.priority > ((IOperatorNode)parentNode.ParentNode).priority)
-                    return this;
+                    return (IOperatorNode)parentNode;
 
-                // Each step recurses from the parent, so the loop body runs at most once per call.
-                return ((IOperatorNode)this.ParentNode).getPriorityParentNode();
+                parentNode = parentNode.ParentNode;
             }
  
         }
