@@ -51,11 +51,12 @@ namespace FormulaDebugger {
             
             targetTextBox.SelectionColor = tColor;
             // The new font keeps the family and size of the selected text and replaces only the
-            // style. Unflagged nodes end up regular.
-            Font toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Regular);
+            // style. Unflagged nodes end up regular. One font is made per node.
+            Font toverFont;
             if (boldCommand & italCommand) toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Bold|FontStyle.Italic);
             else if (italCommand) toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Italic);
             else if (boldCommand) toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Bold);
+            else toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Regular);
              
             targetTextBox.SelectionFont = toverFont;
             // The parent is styled before its arguments, so nested arguments overwrite any

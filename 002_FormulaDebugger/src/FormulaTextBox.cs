@@ -96,11 +96,11 @@ namespace FormulaDebugger
             var error = builder.ErrorInfo;
             if (!isSuccess)
             {
-                // End position is inclusive, hence the plus one; for a node spanning 3 to 5 the
-                // red selection is 3 characters.
-                t.SelectionStart = error.ErrorNode.startPosition;
+                // Positions are 1-based as in ColorSetVisitor, and the end position is inclusive,
+                // hence the plus one; for a node spanning 3 to 5 the red selection is 3 characters.
+                t.SelectionStart = error.ErrorNode.startPosition > 1 ? error.ErrorNode.startPosition - 1 : 0;
                 t.SelectionLength = error.ErrorNode.endPosition - error.ErrorNode.startPosition + 1;
-                t.ForeColor = Color.Red;
+                t.SelectionColor = Color.Red;
             }
 
             VariableManager manager = new VariableManager(node, null);

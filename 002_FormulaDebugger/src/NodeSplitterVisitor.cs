@@ -53,9 +53,11 @@ namespace FormulaDebugger
                     var childNode = (Target as IMethodNode).FormatArgs[i];
                     string childHeader = Header.Replace("└", "　").Replace("├", "│");
 
-                    // A single format argument gets a branch mark here, not an end mark, since
-                    // index 0 is tested first.
-                    if (i == 0)
+                    // The first and middle arguments get a branch mark, and the last one, or a
+                    // single one, an end mark.
+                    if (i == 0 && (Target as IMethodNode).FormatArgs.Count == 1)
+                        childHeader += "└";
+                    else if (i == 0)
                         childHeader += "├";
                     else if (i == (Target as IMethodNode).FormatArgs.Count - 1)
                         childHeader += "└";
