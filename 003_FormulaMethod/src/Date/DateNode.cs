@@ -96,8 +96,8 @@ namespace FormulaMethod.Date
 			}
 			else if (this.FormatArgs.Count == 7)
 			{
-				// The milliseconds are appended as a fraction of a second, so 1234 reads as .1234
-				// seconds, not 1234 ms.
+				// The milliseconds are padded to three digits and appended as a fraction of a second,
+				// so 5 reads as .005 seconds and 1234 as .1234 seconds, as in the Note's example.
 				strDate = string.Format("{0}/{1}/{2} {3}:{4}:{5}.{6}"
 										, ((IValueNode)this.FormatArgs[0].eval()).Value.ToString()
 										, ((IValueNode)this.FormatArgs[1].eval()).Value.ToString()
@@ -105,7 +105,7 @@ namespace FormulaMethod.Date
 										, ((IValueNode)this.FormatArgs[3].eval()).Value.ToString()
 										, ((IValueNode)this.FormatArgs[4].eval()).Value.ToString()
 										, ((IValueNode)this.FormatArgs[5].eval()).Value.ToString()
-										, ((IValueNode)this.FormatArgs[6].eval()).Value.ToString());
+										, ((IValueNode)this.FormatArgs[6].eval()).Value.ToString().PadLeft(3, '0'));
 
 			}
 

@@ -78,11 +78,11 @@ namespace FormulaMethod.String
             int arg2 = FormatArgs.Count <= 2 ? 0 : decimal.ToInt32(((IValueNode)FormatArgs[2].eval()).getDecimal().Value) - 1;
             // Argument 0 is the text searched for and argument 1 the text searched in. The search
             // is culture-sensitive IndexOf on the tail from the start index.
+            // A start past the end of the searched text is rejected.
+            if (arg1.Length < arg2) throw new System.ArgumentException("開始位置が不正です");
             int ret_int = arg1.Substring(arg2).IndexOf(arg0);
 
             ret = new NumberNode();
-            // A start at or past the end of the searched text is rejected.
-            if (arg1.Length <= arg2) throw new System.ArgumentException("開始位置が不正です");
             if (ret_int < 0){
                 ((NumberNode)ret).Value = decimal.Zero;
             }else{

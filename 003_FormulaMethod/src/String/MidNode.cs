@@ -77,8 +77,9 @@ namespace FormulaMethod.String
             int arg1 = decimal.ToInt32(((IValueNode)FormatArgs[1].eval()).getDecimal().Value);
             int arg2 = decimal.ToInt32(((IValueNode)FormatArgs[2].eval()).getDecimal().Value);
 
-            // Converts to a 0-based index; a start below 1 is treated as the first character.
-            arg1 = arg1 < 1 ? 0 : arg1 - 1;
+            // Converts to a 0-based index; a start below 1 is treated as the first character, and
+            // a start past the end gives an empty string.
+            arg1 = arg1 < 1 ? 0 : System.Math.Min(arg1 - 1, arg0.Length);
 
             ret = new WordNode();
             ((WordNode)ret).Value = arg0.Substring(arg1, (arg1 + arg2) < arg0.Length ? arg2 : arg0.Length - arg1);

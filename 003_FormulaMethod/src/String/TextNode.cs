@@ -120,7 +120,7 @@ text(123.456 , ""#.00000"") = 123.456000
                 string[] aA = new string[] { "日曜日", "月曜日", "火曜日", "水曜日", "木曜日", "金曜日", "土曜日" };
                 // Pairs of era name and its one-letter abbreviation. The abbreviation is found at
                 // the name's index plus one.
-                List<string> gA = new List<string>(new string[] { "明治", "M", "大正", "T", "昭和", "S", "平成", "H" });
+                List<string> gA = new List<string>(new string[] { "明治", "M", "大正", "T", "昭和", "S", "平成", "H", "令和", "R" });
 
                 // useUserOverride false keeps machine settings out of the output. JapaneseCalendar
                 // makes "gg" yield the era name and "yy" the era year.
@@ -129,16 +129,17 @@ text(123.456 , ""#.00000"") = 123.456000
 
                 DateTime baseTime = (DateTime)((IValueNode)FormatArgs[0].eval()).Value;
                 // Longer tokens are replaced before shorter ones, so that "mmmm" is not consumed
-                // as two "mm". Every group below keeps this order.
-                if (arg1.Contains("mmmmm")) arg1 = arg1.Replace("mmmmm", mA[baseTime.Month - 1].Substring(0,1));
-                if (arg1.Contains("mmmm")) arg1 = arg1.Replace("mmmm", mA[baseTime.Month - 1]);
-                if (arg1.Contains("mmm")) arg1 = arg1.Replace("mmm", mA[baseTime.Month - 1].Substring(0, 3));
+                // as two "mm". Every group below keeps this order. Names in Latin letters stand as
+                // marks until the end, so that later steps do not read their letters as tokens.
+                if (arg1.Contains("mmmmm")) arg1 = arg1.Replace("mmmmm", "\uE000");
+                if (arg1.Contains("mmmm")) arg1 = arg1.Replace("mmmm", "\uE001");
+                if (arg1.Contains("mmm")) arg1 = arg1.Replace("mmm", "\uE002");
                 if (arg1.Contains("mm")) arg1 = arg1.Replace("mm", baseTime.Month.ToString().PadLeft(2, '0'));
                 // The lookbehind leaves the m in "am/pm" and "a/p" for the AM/PM step at the end.
                 if (arg1.Contains("m")) { arg1 = Regex.Replace(arg1, @"(?<![aApP])m", baseTime.Month.ToString()); }
 
-                if (arg1.Contains("dddd")) arg1 = arg1.Replace("dddd", dA[(int)baseTime.DayOfWeek]);
-                if (arg1.Contains("ddd")) arg1 = arg1.Replace("ddd", dA[(int)baseTime.DayOfWeek].Substring(0, 3));
+                if (arg1.Contains("dddd")) arg1 = arg1.Replace("dddd", "\uE003");
+                if (arg1.Contains("ddd")) arg1 = arg1.Replace("ddd", "\uE004");
                 if (arg1.Contains("dd")) arg1 = arg1.Replace("dd", baseTime.Day.ToString().PadLeft(2, '0'));
                 if (arg1.Contains("d")) arg1 = arg1.Replace("d", baseTime.Day.ToString());
 
@@ -163,7 +164,7 @@ text(123.456 , ""#.00000"") = 123.456000
                 {
                     string eraStr = baseTime.ToString("gg", ci);
                     if (gA.Contains(eraStr))
-                        arg1 = arg1.Replace("g", gA[gA.IndexOf(eraStr) + 1]);
+                        arg1 = arg1.Replace("g", "\uE005");
                     else
                         arg1 = arg1.Replace("g", "");
                 }
@@ -179,12 +180,12 @@ text(123.456 , ""#.00000"") = 123.456000
                 if (arg1.Contains("s")) arg1 = arg1.Replace("s", baseTime.Second.ToString());
                 if (arg1.Contains("f") || arg1.Contains("F"))
                 {
-                    // Each run of f is replaced by the leading digits of the millisecond value.
-                    // For 345 ms, "ff" gives "34".
+                    // Each run of f is replaced by the leading digits of the fraction of a second.
+                    // For 345 ms, "ff" gives "34"; for 45 ms, "04".
                     var regex = new Regex("f+");
                     var hitStrings = regex.Matches(arg1).Cast<Match>().Select(m => m.Value);
                     foreach (string hitString in hitStrings)
-                        arg1 = arg1.Replace(hitString, baseTime.Millisecond.ToString().Substring(0, hitString.Length));
+                        arg1 = arg1.Replace(hitString, baseTime.ToString("fffffff").Substring(0, hitString.Length));
                 }
                 // Markers are resolved last, after the single-letter m and M steps have skipped
                 // them. Hours 0 to 11 are am.
@@ -192,6 +193,9 @@ text(123.456 , ""#.00000"") = 123.456000
                 if (arg1.Contains("AM/PM")) arg1 = arg1.Replace("AM/PM", baseTime.Hour < 12 ? "AM" : "PM");
                 if (arg1.Contains("a/p")) arg1 = arg1.Replace("a/p", baseTime.Hour < 12 ? "a" : "p");
                 if (arg1.Contains("A/P")) arg1 = arg1.Replace("A/P", baseTime.Hour < 12 ? "A" : "P");
+                arg1 = arg1.Replace("\uE000", mA[baseTime.Month - 1].Substring(0, 1)).Replace("\uE001", mA[baseTime.Month - 1]).Replace("\uE002", mA[baseTime.Month - 1].Substring(0, 3));
+                arg1 = arg1.Replace("\uE003", dA[(int)baseTime.DayOfWeek]).Replace("\uE004", dA[(int)baseTime.DayOfWeek].Substring(0, 3));
+                arg1 = arg1.Replace("\uE005", gA[gA.IndexOf(baseTime.ToString("gg", ci)) + 1]);
             }
             else if (arg0 is NumberNode)
             {
