@@ -3,7 +3,8 @@ using System;
 
 namespace FormulaOperator.Logical {
 	/// <summary>
-	/// Compares the string forms of all arguments, so 1 and "1" are equal but 1.0 and 1 are not.
+	/// Compares all arguments as numbers where both read as numbers, else as text, so 1 and "1"
+	/// are equal, and so are 1.0 and 1.
 	/// </summary>
 	public class EqualNode : AbstractOperatorNode {
 		private static string[] signature = { "=" };
@@ -49,7 +50,7 @@ namespace FormulaOperator.Logical {
 				if (right == null) {
 					right = left;
 				} else {
-					isTrue = (left == right);
+					isTrue = decimal.TryParse(left, out var l) && decimal.TryParse(right, out var r) ? l == r : left == right;
 					if (!isTrue) {
 						break;
 					}

@@ -3,8 +3,8 @@ using System;
 
 namespace FormulaOperator.Logical {
 	/// <summary>
-	/// Negates EqualNode's string comparison, so the result is TRUE if any argument's text differs
-	/// from the first.
+	/// Negates EqualNode's comparison, so the result is TRUE if any argument differs from the
+	/// first: as a number where both read as numbers, else as text.
 	/// </summary>
 	public class NotEqualNode : AbstractOperatorNode {
 		private static string[] signature = { "<>" };
@@ -34,8 +34,7 @@ namespace FormulaOperator.Logical {
 			get { return "右辺と左辺とそれぞれ数値として評価し、左辺≠右辺のときTRUEを返します。"; }
 		}
 		/// <summary>
-		/// Although ArgCheckList asks for numbers, the values are compared as text, so 1.0 and 1
-		/// count as different.
+		/// Values that read as numbers are compared as numbers, so 1.0 and 1 count as equal.
 		/// </summary>
 		protected override INode execute() {
 
@@ -48,7 +47,7 @@ namespace FormulaOperator.Logical {
 				if (right == null) {
 					right = left;
 				} else {
-					isTrue = (left == right);
+					isTrue = decimal.TryParse(left, out var l) && decimal.TryParse(right, out var r) ? l == r : left == right;
 					if (!isTrue) {
 						break;
 					}

@@ -43,8 +43,8 @@ namespace FormulaOperator.Operator {
 		}
 
 		/// <summary>
-		/// Null arguments are skipped, and evaluated results that are not value nodes add nothing
-		/// to the output.
+		/// Null arguments and null values are skipped, an error is handed on, and evaluated results
+		/// that are not value nodes add nothing to the output.
 		/// </summary>
 		protected override INode execute() {
 			StringBuilder sb = new StringBuilder();
@@ -53,11 +53,12 @@ namespace FormulaOperator.Operator {
 					continue;
 				}
 				INode childNode = child.eval();
+				if(childNode is ErrorNode) {
+					return childNode;
+				}
 
 				if(childNode is AbstractValueNode) {
-					// A value node whose Value is null makes this ToString call throw
-					// NullReferenceException.
-					sb.Append(((AbstractValueNode)childNode).Value.ToString());
+					sb.Append(((AbstractValueNode)childNode).Value);
 				}
 			}
 
