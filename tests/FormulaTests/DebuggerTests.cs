@@ -70,9 +70,16 @@ namespace FormulaTests
         [Fact]
         public void TypingAFaultShowsItsMessage()
         {
-            type("1+");
+            type("1+2*");
             Assert.Equal("左辺、もしくは右辺が指定されていません。", control<TextBox>("errorTextBox").Text);
-            type("1");
+            // only the faulty node, 2* at positions 3 to 4, turns red
+            var box = control<FormulaTextBox>("formulaTextBox");
+            box.Select(2, 1);
+            Assert.Equal(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
+            box.Select(1, 1);
+            Assert.NotEqual(Color.Red.ToArgb(), box.SelectionColor.ToArgb());
+            box.Select(4, 0);
+            type("3");
             Assert.Equal("", control<TextBox>("errorTextBox").Text);
         }
 
@@ -91,6 +98,13 @@ namespace FormulaTests
             Assert.Equal("5", grid.Rows[0].Cells[1].Value);
             control<Button>("executeButton").PerformClick();
             Assert.Equal(new DivideByZeroException().Message, control<TextBox>("resultTextBox").Text);
+
+            // a blank value makes a blank product, which joins as nothing
+            control<FormulaTextBox>("formulaTextBox").Select(1, 2);
+            type("*2&\"a\"");
+            grid.Rows[0].Cells[1].Value = null;
+            control<Button>("executeButton").PerformClick();
+            Assert.Equal("a", control<TextBox>("resultTextBox").Text);
         }
 
         [Fact]

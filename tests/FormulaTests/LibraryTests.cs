@@ -3,7 +3,9 @@ using Formula.Node;
 using Formula.Node.Impl;
 using FormulaOperator.Operator;
 using FormulaOperator.Variable;
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -21,6 +23,22 @@ namespace FormulaTests
             Assert.Equal(new[] { typeof(MinusNode), typeof(NegativeNode) }, builder.Parser.OperatorTable["-"].Select(i => i.type).OrderBy(t => t.Name));
             Assert.Equal(typeof(FormulaMethod.Math.SumNode), builder.Parser.MethodTable["sum"].type);
             Assert.Equal(new[] { typeof(BoolNode), typeof(DateTimeNode), typeof(NumberNode) }, builder.Parser.ValueTable.Values.Select(i => i.type).OrderBy(t => t.Name));
+        }
+
+        [Fact]
+        public void InitalizeSkipsADllThatIsNotAnAssembly()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (var name in new[] { "FormulaOperator.dll", "FormulaMethod.dll" })
+                File.Copy(Path.Combine(Engine.Folder, name), Path.Combine(folder, name));
+            File.WriteAllText(Path.Combine(folder, "native.dll"), "not an assembly");
+
+            var builder = new NodeTreeBuilder(folder);
+            builder.Initalize();
+            Directory.Delete(folder, true);
+
+            Assert.True(builder.analyzeFormula("sum(1,2)"));
         }
 
         [Fact]
@@ -48,6 +66,8 @@ namespace FormulaTests
         [InlineData("1&\"a\"&TRUE", "1aTrue")]
         [InlineData("1+1=2", "True")]
         [InlineData("1<>2", "True")]
+        [InlineData("0.5*2<>1", "False")]
+        [InlineData("0.5*2=1", "True")]
         [InlineData("2<1", "False")]
         [InlineData("1<=1", "True")]
         [InlineData("1>2", "False")]
@@ -55,6 +75,20 @@ namespace FormulaTests
         public void OperatorsFollowPriorityAndBrackets(string formula, string expected)
         {
             Assert.Equal(expected, Engine.Eval(formula));
+        }
+
+        [Fact]
+        public void ThePriorityParentIsFoundWithThisNodesPriority()
+        {
+            var plus = new PlusNode();
+            var multiply = new MultiplyNode();
+            var top = new PlusNode();
+            multiply.setLeftNode(plus);
+            plus.ParentNode = multiply;
+            top.setLeftNode(multiply);
+            multiply.ParentNode = top;
+
+            Assert.Same(top, plus.getPriorityParentNode());
         }
 
         [Fact]
@@ -106,6 +140,7 @@ namespace FormulaTests
             Assert.IsType<ErrorNode>(Engine.Analyze("1/0").Tree.eval());
             Assert.Equal("True", Engine.Eval("iserror(1/0)"));
             Assert.Equal("False", Engine.Eval("iserror(1/1)"));
+            Assert.Equal("#" + new DivideByZeroException().Message, Engine.Eval("(1/0)&\"a\""));
         }
 
         [Fact]
@@ -178,10 +213,12 @@ namespace FormulaTests
         [Fact]
         public void ValuesAreReadByTheirPatterns()
         {
-            var args = ((IMethodNode)Engine.Analyze("concatenate(12.5,TRUE,\"t\",v,date(2015,1,2))").Tree).FormatArgs;
+            var analyzed = Engine.Analyze("concatenate(12.5,TRUE,\"t\",v,date(2015,1,2))");
+            var args = ((IMethodNode)analyzed.Tree).FormatArgs;
 
             Assert.Equal(new[] { typeof(NumberNode), typeof(BoolNode), typeof(WordNode), typeof(VariableNode), typeof(FormulaMethod.Date.DateNode) }, args.Select(a => a.GetType()));
             Assert.IsType<DateTimeNode>(args[4].eval());
+            Assert.Same(args[3], analyzed.Parser.VariableList.Single());
             var builder = Engine.Create();
             builder.analyzeFormula("1+");
             Assert.IsType<BlankNode>(((IOperatorNode)builder.Tree).getRightNode());

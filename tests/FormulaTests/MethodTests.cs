@@ -39,6 +39,7 @@ namespace FormulaTests
         [Theory]
         [InlineData("texte(date(2013,10,23,3,2,40,1234),\"yyyy-MM-dd HH:mm:ss.ffff\")", "2013-10-23 03:02:40.1234")]
         [InlineData("texte(date(\"2014-12-21\"),\"yyyy-MM-dd\")", "2014-12-21")]
+        [InlineData("texte(date(2015,1,2,3,4,5,5),\"ss.fff\")", "05.005")]
         public void DateMethodBuildsADate(string formula, string expected)
         {
             Assert.Equal(expected, Engine.Eval(formula));
@@ -59,10 +60,15 @@ namespace FormulaTests
         [InlineData("len(\"abc\")", "3")]
         [InlineData("lower(upper(\"aBc\"))", "abc")]
         [InlineData("mid(\"abcdef\",2,3)", "bcd")]
+        [InlineData("mid(\"abc\",5,1)", "")]
         [InlineData("right(\"abcdef\",2)", "ef")]
         [InlineData("substitute(\"a-b-c\",\"-\",\"+\")", "a+b+c")]
         [InlineData("text(123.456,\"#.00000\")", "123.45600")]
         [InlineData("text(date(1995,2,2,23,0,3),\"yyyy/mm/dd hh:MM:ss am/pm\")", "1995/02/02 23:00:03 pm")]
+        [InlineData("text(date(2015,5,4),\"mmmm dddd\")", "May Monday")]
+        [InlineData("text(date(2020,1,2),\"gee\")", "R02")]
+        [InlineData("text(date(2015,1,2,3,4,5),\"ss.ff\")", "05.00")]
+        [InlineData("text(date(2015,1,2,3,4,5,45),\"ss.ff\")", "05.04")]
         [InlineData("textj(date(1985,2,20,23,0,3),\"gy/MM/dd-HH:mm:ss\")", "昭和60/02/20-23:00:03")]
         [InlineData("trim(\"  a b  \")", "a b")]
         public void StringMethods(string formula, string expected)
