@@ -107,8 +107,8 @@ namespace Formula
                             //開始括弧という事はインデックス演算子とかでしかありえない
                             var p2 = new FormulaParser();
                             // An opening bracket parses its contents with a nested parser sharing
-                            // the same tables, word stream and variable list. The outer loop therefore resumes
-                            // after the matching closing bracket.
+                            // the same tables, word stream and variable list. The outer loop
+                            // therefore resumes after the matching closing bracket.
                             p2.MethodTable = MethodTable;
                             p2.OperatorTable = OperatorTable;
                             p2.ValueTable = ValueTable;
