@@ -105,22 +105,22 @@ namespace Formula
                         if (((IBracketNode)target).OpenBracket == normalizeWord)
                         {
                             //開始括弧という事はインデックス演算子とかでしかありえない
-                            var p2 = new FormulaParser();
+                            var bracketParser = new FormulaParser();
                             // An opening bracket parses its contents with a nested parser sharing
                             // the same tables, word stream and variable list. The outer loop
                             // therefore resumes after the matching closing bracket.
-                            p2.MethodTable = MethodTable;
-                            p2.OperatorTable = OperatorTable;
-                            p2.ValueTable = ValueTable;
-                            p2.Formula = Formula;
-                            p2.VariableList = VariableList;
-                            var r2 = p2.parse();
+                            bracketParser.MethodTable = MethodTable;
+                            bracketParser.OperatorTable = OperatorTable;
+                            bracketParser.ValueTable = ValueTable;
+                            bracketParser.Formula = Formula;
+                            bracketParser.VariableList = VariableList;
+                            var bracketRoot = bracketParser.parse();
                             //最終ノード位置によって左の括弧は位置を記録していくので、子の最終ノード位置が変わったら親も変わる
-                            if (p2.LastNode != null) target.endPosition = p2.LastNode.endPosition;
+                            if (bracketParser.LastNode != null) target.endPosition = bracketParser.LastNode.endPosition;
 
                             //再帰処理なので範囲外の括弧にあたったら戻る
-                            ((IBracketNode)target).Args.Add(r2);
-                            if (r2 != null) r2.ParentNode = target;
+                            ((IBracketNode)target).Args.Add(bracketRoot);
+                            if (bracketRoot != null) bracketRoot.ParentNode = target;
 
                             if (root == null) root = target;
                             else if (root is IFunctionNode)

@@ -104,17 +104,17 @@ namespace Formula
                     // Matching is greedy: it extends while the text is still reserved, then steps
                     // back one character. For example, with "<" and "<=" reserved, "<=3" yields
                     // "<=". A longer symbol is found only if every prefix of it is also reserved.
-                    var old = new StringBuilder();
-                    old.Append(c);
+                    var symbol = new StringBuilder();
+                    symbol.Append(c);
 
                     //予約語に一致しなくなるまで検索を続ける
                     while (position < formula.Length)
                     {
-                        old = old.Append(formula[position++]);
-                        if (!reserved.Contains(old.ToString()))
+                        symbol = symbol.Append(formula[position++]);
+                        if (!reserved.Contains(symbol.ToString()))
                         {
                             position--;
-                            old.Remove(old.Length - 1, 1);
+                            symbol.Remove(symbol.Length - 1, 1);
                             break;
                         }
                     }
@@ -123,7 +123,7 @@ namespace Formula
                     //予約語で区切ったとみなして解析終了
                     if (string.IsNullOrEmpty(sb.ToString()))
                     {
-                        current = old.ToString();
+                        current = symbol.ToString();
                     }
                     else
                     {
@@ -131,7 +131,7 @@ namespace Formula
                         current = sb.ToString();
                         // If plain text was pending, that text is returned and the position is
                         // moved back to the symbol's start, so the next call reads the symbol.
-                        position -= old.Length;
+                        position -= symbol.Length;
                     }
 
                     result = true;

@@ -66,12 +66,12 @@ namespace Formula
                     else if (i == ((IMethodNode)Target).FormatArgs.Count - 1) header += "└";
                     else header += "├";
 
-                    var pp2 = new NodeFormatVisitor();
-                    pp2.Target = node;
-                    pp2.Header = header;
+                    var childVisitor = new NodeFormatVisitor();
+                    childVisitor.Target = node;
+                    childVisitor.Header = header;
 
                     //子の処理を再帰的に呼び出し、さらにその下位を検索に行く
-                    lineString = lineString + "\r\n" + pp2.visit();
+                    lineString = lineString + "\r\n" + childVisitor.visit();
                 }
             }
             else if (Target is IOperatorNode)
@@ -98,12 +98,12 @@ namespace Formula
 
                         foreach (var arg in args)
                         {
-                            var pp2 = new NodeFormatVisitor();
-                            pp2.Target = arg;
-                            pp2.Header = header;
+                            var childVisitor = new NodeFormatVisitor();
+                            childVisitor.Target = arg;
+                            childVisitor.Header = header;
 
                             //子の処理を再帰的に呼び出し、さらにその下位を検索に行く
-                            lineString = lineString + "\r\n" + pp2.visit();
+                            lineString = lineString + "\r\n" + childVisitor.visit();
                         }
                     }
                     else
@@ -116,12 +116,12 @@ namespace Formula
                         else if (i == ((IFunctionNode)Target).Args.Count - 1) header += "└";
                         else header += "│";
 
-                        var pp2 = new NodeFormatVisitor();
-                        pp2.Target = node;
-                        pp2.Header = header;
+                        var childVisitor = new NodeFormatVisitor();
+                        childVisitor.Target = node;
+                        childVisitor.Header = header;
 
                         //子の処理を再帰的に呼び出し、さらにその下位を検索に行く
-                        lineString = lineString + "\r\n" + pp2.visit();
+                        lineString = lineString + "\r\n" + childVisitor.visit();
                     }
                 }
             }

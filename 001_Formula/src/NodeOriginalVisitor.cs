@@ -59,12 +59,12 @@ namespace Formula
                     else if (i == ((IFunctionNode)Target).Args.Count - 1) header += "└";
                     else header += "│";
 
-                    var pp2 = new NodeOriginalVisitor();
-                    pp2.Target = node;
-                    pp2.Header = header;
+                    var childVisitor = new NodeOriginalVisitor();
+                    childVisitor.Target = node;
+                    childVisitor.Header = header;
 
                     //子の処理を再帰的に呼び出し、さらにその下位を検索に行く
-                    lineString = lineString + "\r\n" + pp2.visit();
+                    lineString = lineString + "\r\n" + childVisitor.visit();
                 }
             }
 

@@ -74,8 +74,8 @@ namespace Formula
 
                 var v = new PriorityChangeVisitor();
                 v.currentNode = root;
-                var h = v.visit();
-                if (!h) break;
+                var isChanged = v.visit();
+                if (!isChanged) break;
 
                 root = root.getRootNode();
 

@@ -10,36 +10,36 @@ namespace FormulaDebugger {
         
         public static void visit(RichTextBox targetTextBox, INode targetNode) {
             if(null==targetNode || targetNode is Formula.Node.Impl.BlankNode ) return ;
-            Color tColor = Color.Black;
-            bool italCommand = false;
-            bool boldCommand = false;
+            Color color = Color.Black;
+            bool isItalic = false;
+            bool isBold = false;
             if (targetNode is IBracketNode) {
                 // Each bracket node draws the next rotating color, so the color depends on the
                 // order in which nodes are visited.
-                tColor = ColorUtility.getInstance().getNextColor();
-                boldCommand = true;
-                italCommand = false;
+                color = ColorUtility.getInstance().getNextColor();
+                isBold = true;
+                isItalic = false;
             } else if (targetNode is ISeparatorNode) {
             } else if (targetNode is IOperatorNode) {
-                tColor = Color.Blue;
-                italCommand = false;
-                boldCommand = false;
+                color = Color.Blue;
+                isItalic = false;
+                isBold = false;
             } else if (targetNode is IMethodNode) {
-                tColor = Color.Blue;
-                italCommand = false;
-                boldCommand = true;
+                color = Color.Blue;
+                isItalic = false;
+                isBold = true;
             } else if (targetNode is Formula.Node.Impl.WordNode) {
-                tColor = Color.Black;
-                italCommand = false;
-                boldCommand = true; 
+                color = Color.Black;
+                isItalic = false;
+                isBold = true; 
             } else if (targetNode is VariableNode)  {
-                italCommand = true;
-                boldCommand = true;
-                tColor = Color.Green;
+                isItalic = true;
+                isBold = true;
+                color = Color.Green;
             } else if (targetNode is IValueNode)
             {
-                italCommand = false;
-                boldCommand = false;
+                isItalic = false;
+                isBold = false;
             } 
             
             // Positions are treated as 1-based and converted to the box's 0-based index. A start
@@ -47,18 +47,18 @@ namespace FormulaDebugger {
             targetTextBox.SelectionStart = targetNode.startPosition > 1 ? targetNode.startPosition - 1 : 0;
             // Both ends are inclusive, so a node spanning 3 to 5 selects 3 characters.
             targetTextBox.SelectionLength = targetNode.endPosition - targetNode.startPosition + 1;
-            Font orginalFont = targetTextBox.SelectionFont;
+            Font originalFont = targetTextBox.SelectionFont;
             
-            targetTextBox.SelectionColor = tColor;
+            targetTextBox.SelectionColor = color;
             // The new font keeps the family and size of the selected text and replaces only the
             // style. Unflagged nodes end up regular. One font is made per node.
-            Font toverFont;
-            if (boldCommand & italCommand) toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Bold|FontStyle.Italic);
-            else if (italCommand) toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Italic);
-            else if (boldCommand) toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Bold);
-            else toverFont = new Font(orginalFont.FontFamily, orginalFont.Size, FontStyle.Regular);
+            Font newFont;
+            if (isBold & isItalic) newFont = new Font(originalFont.FontFamily, originalFont.Size, FontStyle.Bold|FontStyle.Italic);
+            else if (isItalic) newFont = new Font(originalFont.FontFamily, originalFont.Size, FontStyle.Italic);
+            else if (isBold) newFont = new Font(originalFont.FontFamily, originalFont.Size, FontStyle.Bold);
+            else newFont = new Font(originalFont.FontFamily, originalFont.Size, FontStyle.Regular);
              
-            targetTextBox.SelectionFont = toverFont;
+            targetTextBox.SelectionFont = newFont;
             // The parent is styled before its arguments, so nested arguments overwrite any
             // overlapping part of the parent's range.
             if (targetNode is IFunctionNode) {

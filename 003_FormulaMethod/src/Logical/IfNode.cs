@@ -42,10 +42,10 @@ namespace FormulaMethod.Logical
 			// Needs at least a condition and a then-branch; fewer arguments throw.
 			if (this.FormatArgs.Count < 2) throw new ArgumentException();
 
-			INode idx = this.FormatArgs[0];
+			INode condition = this.FormatArgs[0];
 			// Only the chosen branch is evaluated, so the other branch's side effects and errors
 			// never happen.
-			if (((IValueNode)idx.eval()).getBoolean())
+			if (((IValueNode)condition.eval()).getBoolean())
 				result = this.FormatArgs[1].eval();
 			else if (this.FormatArgs.Count > 2)
 				result = this.FormatArgs[2].eval();

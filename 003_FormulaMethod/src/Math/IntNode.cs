@@ -42,18 +42,18 @@ namespace FormulaMethod.Math
 			decimal? arg0 = ((IValueNode)this.FormatArgs[0].eval()).getDecimal();
 			decimal? arg1 = (this.FormatArgs.Count >1) ? ((IValueNode)this.FormatArgs[1].eval()).getDecimal() : 0M;
 
-			double noise = Convert.ToDouble(arg0.Value);
+			double value = Convert.ToDouble(arg0.Value);
 			double fig = System.Math.Abs(System.Math.Pow(10.0, -1.0 * Convert.ToDouble(arg1.Value)));
 
 			// Dividing by 10^-d and flooring rounds toward negative infinity, so int(-2.5) is -3,
 			// unlike rounddown. Example: 456.456 with d = 1 gives 4564.56, floored 4564, times 0.1
 			// is 456.4.
-			noise = noise / fig;
-			noise = System.Math.Floor(noise) * fig;
+			value = value / fig;
+			value = System.Math.Floor(value) * fig;
 
 			// The value passes through double, so results can carry binary rounding noise before
 			// converting back to decimal.
-			result = Convert.ToDecimal(noise);
+			result = Convert.ToDecimal(value);
 
 			var node = new NumberNode();
 			node.Value = result;

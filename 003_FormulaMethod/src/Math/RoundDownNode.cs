@@ -50,17 +50,17 @@ namespace FormulaMethod.Math
 			decimal? arg0 = ((IValueNode)this.FormatArgs[0].eval()).getDecimal();
 			decimal? arg1 = (this.FormatArgs.Count > 1) ? ((IValueNode)this.FormatArgs[1].eval()).getDecimal() : 0M;
 
-			double noise = Convert.ToDouble(arg0.Value);
+			double value = Convert.ToDouble(arg0.Value);
 			double fig = System.Math.Abs(System.Math.Pow(10.0, -1.0 * Convert.ToDouble(arg1.Value)));
 
 			// Truncates toward zero by flooring the magnitude and restoring the sign. Example:
 			// -456.456 with d = -1 gives -45.6456, floor of 45.6456 is 45, times 10 and negated is
 			// -450.
-			noise = noise / fig;
+			value = value / fig;
 			// For a zero or negative quotient the sign factor is -1, which leaves zero as zero.
-			noise = System.Math.Floor(System.Math.Abs(noise)) * fig * (noise > 0 ? 1 : -1);
+			value = System.Math.Floor(System.Math.Abs(value)) * fig * (value > 0 ? 1 : -1);
 			// The result goes through double, so decimal places can pick up binary noise.
-			result = Convert.ToDecimal(noise);
+			result = Convert.ToDecimal(value);
 
 			var node = new NumberNode();
 			node.Value = result;

@@ -80,13 +80,13 @@ namespace FormulaMethod.String
             // is culture-sensitive IndexOf on the tail from the start index.
             // A start past the end of the searched text is rejected.
             if (arg1.Length < arg2) throw new System.ArgumentException("開始位置が不正です");
-            int ret_int = arg1.Substring(arg2).IndexOf(arg0);
+            int index = arg1.Substring(arg2).IndexOf(arg0);
 
             ret = new NumberNode();
-            if (ret_int < 0){
+            if (index < 0){
                 ((NumberNode)ret).Value = decimal.Zero;
             }else{
-            ((NumberNode)ret).Value = new decimal(ret_int + arg2 + 1);
+            ((NumberNode)ret).Value = new decimal(index + arg2 + 1);
             }
             return ret;
         }

@@ -115,12 +115,12 @@ text(123.456 , ""#.00000"") = 123.456000
 
             if (arg0 is DateTimeNode)
             {
-                string[] mA = new string[] { "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
-                string[] dA = new string[] { "Sunday", "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday" };
-                string[] aA = new string[] { "日曜日", "月曜日", "火曜日", "水曜日", "木曜日", "金曜日", "土曜日" };
+                string[] monthNames = new string[] { "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
+                string[] dayNames = new string[] { "Sunday", "Monday", "Tuesday", "Wednesday", "Thursday", "Friday", "Saturday" };
+                string[] japaneseDayNames = new string[] { "日曜日", "月曜日", "火曜日", "水曜日", "木曜日", "金曜日", "土曜日" };
                 // Pairs of era name and its one-letter abbreviation. The abbreviation is found at
                 // the name's index plus one.
-                List<string> gA = new List<string>(new string[] { "明治", "M", "大正", "T", "昭和", "S", "平成", "H", "令和", "R" });
+                List<string> eraNames = new List<string>(new string[] { "明治", "M", "大正", "T", "昭和", "S", "平成", "H", "令和", "R" });
 
                 // useUserOverride false keeps machine settings out of the output. JapaneseCalendar
                 // makes "gg" yield the era name and "yy" the era year.
@@ -147,8 +147,8 @@ text(123.456 , ""#.00000"") = 123.456000
                 if (arg1.Contains("ee")) arg1 = arg1.Replace("ee", baseTime.ToString("yy",ci));
                 // Era year with leading zeros stripped: "07" becomes "7".
                 if (arg1.Contains("e")) arg1 = arg1.Replace("e", Regex.Replace(baseTime.ToString("yy", ci), @"^0*", ""));
-                if (arg1.Contains("aaaa")) arg1 = arg1.Replace("aaaa", aA[(int)baseTime.DayOfWeek]);
-                if (arg1.Contains("aaa")) arg1 = arg1.Replace("aaa", aA[(int)baseTime.DayOfWeek].Substring(0, 1));
+                if (arg1.Contains("aaaa")) arg1 = arg1.Replace("aaaa", japaneseDayNames[(int)baseTime.DayOfWeek]);
+                if (arg1.Contains("aaa")) arg1 = arg1.Replace("aaa", japaneseDayNames[(int)baseTime.DayOfWeek].Substring(0, 1));
 
                 if (arg1.Contains("yyyy")) arg1 = arg1.Replace("yyyy", baseTime.Year.ToString());
                 // Last two digits of the Gregorian year: 1985 gives "85".
@@ -163,7 +163,7 @@ text(123.456 , ""#.00000"") = 123.456000
                 if (arg1.Contains("g"))
                 {
                     string eraStr = baseTime.ToString("gg", ci);
-                    if (gA.Contains(eraStr))
+                    if (eraNames.Contains(eraStr))
                         arg1 = arg1.Replace("g", "\uE005");
                     else
                         arg1 = arg1.Replace("g", "");
@@ -193,9 +193,9 @@ text(123.456 , ""#.00000"") = 123.456000
                 if (arg1.Contains("AM/PM")) arg1 = arg1.Replace("AM/PM", baseTime.Hour < 12 ? "AM" : "PM");
                 if (arg1.Contains("a/p")) arg1 = arg1.Replace("a/p", baseTime.Hour < 12 ? "a" : "p");
                 if (arg1.Contains("A/P")) arg1 = arg1.Replace("A/P", baseTime.Hour < 12 ? "A" : "P");
-                arg1 = arg1.Replace("\uE000", mA[baseTime.Month - 1].Substring(0, 1)).Replace("\uE001", mA[baseTime.Month - 1]).Replace("\uE002", mA[baseTime.Month - 1].Substring(0, 3));
-                arg1 = arg1.Replace("\uE003", dA[(int)baseTime.DayOfWeek]).Replace("\uE004", dA[(int)baseTime.DayOfWeek].Substring(0, 3));
-                arg1 = arg1.Replace("\uE005", gA[gA.IndexOf(baseTime.ToString("gg", ci)) + 1]);
+                arg1 = arg1.Replace("\uE000", monthNames[baseTime.Month - 1].Substring(0, 1)).Replace("\uE001", monthNames[baseTime.Month - 1]).Replace("\uE002", monthNames[baseTime.Month - 1].Substring(0, 3));
+                arg1 = arg1.Replace("\uE003", dayNames[(int)baseTime.DayOfWeek]).Replace("\uE004", dayNames[(int)baseTime.DayOfWeek].Substring(0, 3));
+                arg1 = arg1.Replace("\uE005", eraNames[eraNames.IndexOf(baseTime.ToString("gg", ci)) + 1]);
             }
             else if (arg0 is NumberNode)
             {
