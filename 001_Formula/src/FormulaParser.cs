@@ -70,10 +70,10 @@ namespace Formula
                 var block = Formula.Current;
                 // Null words and whitespace-only plain words are skipped. Quoted blocks are kept
                 // even if empty or blank.
-                if (block.word == null || (!block.isBlock && string.IsNullOrWhiteSpace(block.word.ToString())) )
+                if (block.word == null || (!block.isBlock && string.IsNullOrWhiteSpace(block.word)) )
                     continue;
 
-                var normalizeWord = block.word.ToString().ToLower();
+                var normalizeWord = block.word.ToLower();
                 // Operator and method lookups use the lower-cased, trimmed word, matching the
                 // lower-cased keys registered by the builder.
                 if (! block.isBlock ) normalizeWord = normalizeWord.Trim();
@@ -193,7 +193,7 @@ namespace Formula
                             // Value patterns are matched against the upper-cased, trimmed word.
                             // The first matching pattern in the table's enumeration order wins, so
                             // overlapping patterns depend on that order.
-                            var keyword = block.word.ToString().Trim().ToUpper();
+                            var keyword = block.word.Trim().ToUpper();
 
                             //値の種類分探す
                             foreach (var curkey in ValueTable)
@@ -216,7 +216,7 @@ namespace Formula
                             }
 
                             //文字の有無に限らずトリム
-                            ((AbstractValueNode)target).Value = block.word.ToString().Trim();
+                            ((AbstractValueNode)target).Value = block.word.Trim();
                         }
                     }
 

@@ -110,7 +110,7 @@ namespace Formula
                     //予約語に一致しなくなるまで検索を続ける
                     while (position < formula.Length)
                     {
-                        symbol = symbol.Append(formula[position++]);
+                        symbol.Append(formula[position++]);
                         if (!reserved.Contains(symbol.ToString()))
                         {
                             position--;
@@ -140,7 +140,7 @@ namespace Formula
                 }
 
                 //予約語がなかったら読み込んでいる文字をStringBuilderに足し込んでいく
-                sb = sb.Append(c);
+                sb.Append(c);
                 current = sb.ToString();
                 result = true;
             }

@@ -2,7 +2,6 @@ using Formula.Node;
 using System.Windows.Forms;
 
 using System.Drawing;
-using Collections=System.Collections;
 using FormulaDebugger.Utility;
 
 namespace FormulaDebugger {

@@ -4,7 +4,6 @@ using Formula.Node;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace FormulaDebugger
@@ -105,11 +104,8 @@ namespace FormulaDebugger
 
             VariableManager manager = new VariableManager(node, null);
             manager.loadVariable();
-            List<string> refList = manager.variableDictionary.Keys.ToList();
             // Variable names as a set, so a name used several times appears once.
-            HashSet<string> nameSet = new HashSet<string>();
-            foreach (var name in refList)
-                nameSet.Add(name);
+            HashSet<string> nameSet = new HashSet<string>(manager.variableDictionary.Keys);
 
             if (OnEndEval != null)
                 OnEndEval(this,

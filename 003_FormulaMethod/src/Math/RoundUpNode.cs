@@ -76,7 +76,7 @@ namespace FormulaMethod.Math
 
 			// Only strictly negative inputs are negated. A null input compares false here but
 			// already threw at .Value above.
-			result = result * (decimal)((arg0 < 0 ) ? -1 :1 );
+			result = result * ((arg0 < 0 ) ? -1 :1 );
 			node.Value = result;
 			return node;
 		}

@@ -44,8 +44,7 @@ namespace FormulaOperator.Logical {
 			foreach (var node in Args) {
 				// Casts each argument to IValueNode, so a null argument or a null Value throws
 				// here.
-				var node2 = (IValueNode)node.eval();
-				string left = ((IValueNode)node2).Value.ToString();
+				string left = ((IValueNode)node.eval()).Value.ToString();
 
 				if (right == null) {
 					right = left;

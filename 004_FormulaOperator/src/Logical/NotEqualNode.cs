@@ -41,8 +41,7 @@ namespace FormulaOperator.Logical {
 			bool isTrue = true;
 			string right = null;
 			foreach (var node in Args) {
-				var node2 = (IValueNode)node.eval();
-				string left = ((IValueNode)node2).Value.ToString();
+				string left = ((IValueNode)node.eval()).Value.ToString();
 
 				if (right == null) {
 					right = left;

@@ -41,8 +41,7 @@ namespace FormulaOperator.Operator {
 			}
 		}
 		protected override INode execute() {
-			var args = Args;
-			return args[0].eval();
+			return Args[0].eval();
 		}
 
 
