@@ -65,7 +65,6 @@ namespace FormulaMethod.Date
 
 		protected override INode execute()
 		{
-			INode result = null;
 			// Any argument count other than 1, 3, 6 or 7 leaves this empty, parsing fails, and the
 			// method returns null.
 			string strDate = "";
@@ -109,11 +108,11 @@ namespace FormulaMethod.Date
 
 			}
 
-			result = new FormulaOperator.Variable.DateTimeNode();
+			var result = new FormulaOperator.Variable.DateTimeNode();
 			DateTime dt;
 			// Out-of-range parts such as month 13 make parsing fail, and the result is null rather
 			// than an error node.
-			if (DateTime.TryParse(strDate, out dt)) ((FormulaOperator.Variable.DateTimeNode)result).Value = dt;
+			if (DateTime.TryParse(strDate, out dt)) result.Value = dt;
 			else result = null;
 
 			return result;

@@ -38,10 +38,8 @@ namespace FormulaMethod.Date
 
 		protected override INode execute()
 		{
-			INode result = null;
-
-			result = new FormulaOperator.Variable.DateTimeNode();
-			((FormulaOperator.Variable.DateTimeNode)result).Value = DateTime.Today;
+			var result = new FormulaOperator.Variable.DateTimeNode();
+			result.Value = DateTime.Today;
 
 			return result;
 		}

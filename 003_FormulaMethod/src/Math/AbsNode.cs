@@ -59,12 +59,9 @@ namespace FormulaMethod.Math
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            decimal parameter;
-            parameter = default(decimal);
-
             // getDecimal must return a value; a null result throws on .Value. Only the first
             // argument is read.
-            parameter = System.Math.Abs(((IValueNode)FormatArgs[0].eval()).getDecimal().Value);
+            decimal parameter = System.Math.Abs(((IValueNode)FormatArgs[0].eval()).getDecimal().Value);
 
             NumberNode ret = new NumberNode();
             ret.Value = parameter;

@@ -61,8 +61,7 @@ namespace FormulaMethod.Math
         protected override INode execute()
         {
             int iCount = 0;
-            decimal parameter;
-            parameter = default(decimal);
+            decimal parameter = default(decimal);
 
             // 引数を登録
             foreach (INode node in FormatArgs)

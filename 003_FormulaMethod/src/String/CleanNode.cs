@@ -61,8 +61,6 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // Exactly one argument is used; more than one is rejected.
             if (FormatArgs.Count > 1) { throw new System.ArgumentException(); }
 
@@ -73,8 +71,8 @@ namespace FormulaMethod.String
             if (((IValueNode)FormatArgs[0].eval()).Value != null)
                 parameter.Append(Regex.Replace(((IValueNode)FormatArgs[0].eval()).Value.ToString(), @"\p{Cc}", ""));
 
-            ret = new WordNode();
-            ((WordNode)ret).Value = parameter.ToString();
+            var ret = new WordNode();
+            ret.Value = parameter.ToString();
 
             return ret;
         }

@@ -66,8 +66,6 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             if (FormatArgs.Count <= 1) { throw new System.ArgumentException(); }
 
             // 引数を登録
@@ -82,11 +80,11 @@ namespace FormulaMethod.String
             if (arg1.Length < arg2) throw new System.ArgumentException("開始位置が不正です");
             int index = arg1.Substring(arg2).IndexOf(arg0);
 
-            ret = new NumberNode();
+            var ret = new NumberNode();
             if (index < 0){
-                ((NumberNode)ret).Value = decimal.Zero;
+                ret.Value = decimal.Zero;
             }else{
-            ((NumberNode)ret).Value = new decimal(index + arg2 + 1);
+            ret.Value = new decimal(index + arg2 + 1);
             }
             return ret;
         }

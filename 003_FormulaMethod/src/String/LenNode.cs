@@ -61,15 +61,13 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             if (FormatArgs.Count <= 0) { throw new System.ArgumentException(); }
 
             // 引数を登録
             string arg0 = ((IValueNode)FormatArgs[0].eval()).Value.ToString();
 
-            ret = new NumberNode();
-            ((NumberNode)ret).Value = arg0.Length;
+            var ret = new NumberNode();
+            ret.Value = arg0.Length;
 
             return ret;
         }

@@ -66,8 +66,6 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             if (FormatArgs.Count <= 2) { throw new System.ArgumentException(); }
 
             // 引数を取得
@@ -81,8 +79,8 @@ namespace FormulaMethod.String
             // a start past the end gives an empty string.
             arg1 = arg1 < 1 ? 0 : System.Math.Min(arg1 - 1, arg0.Length);
 
-            ret = new WordNode();
-            ((WordNode)ret).Value = arg0.Substring(arg1, (arg1 + arg2) < arg0.Length ? arg2 : arg0.Length - arg1);
+            var ret = new WordNode();
+            ret.Value = arg0.Substring(arg1, (arg1 + arg2) < arg0.Length ? arg2 : arg0.Length - arg1);
 
             return ret;
         }

@@ -63,8 +63,6 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             if (FormatArgs.Count <= 1) { throw new System.ArgumentException(); }
 
             // 引数を登録
@@ -72,13 +70,13 @@ namespace FormulaMethod.String
             // The count is truncated to an int; decimal.ToInt32 throws outside the int range.
             int arg1 = decimal.ToInt32(((IValueNode)FormatArgs[1].eval()).getDecimal().Value);
 
-            ret = new WordNode();
+            var ret = new WordNode();
             // A count at least the string length returns the whole string: "abcdef" with 9 gives
             // "abcdef", and with 2 gives "ef".
             if (!(arg0.Length <= arg1))
-                ((WordNode)ret).Value = arg0.Substring(arg0.Length - arg1, arg1);
+                ret.Value = arg0.Substring(arg0.Length - arg1, arg1);
             else
-                ((WordNode)ret).Value = arg0;
+                ret.Value = arg0;
 
             return ret;
         }

@@ -64,8 +64,6 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // Fewer than two arguments is rejected. The third argument is still read below, so To
             // is effectively required.
             if (FormatArgs.Count <= 1) { throw new System.ArgumentException(); }
@@ -75,13 +73,13 @@ namespace FormulaMethod.String
             string arg1 = ((IValueNode)FormatArgs[1].eval()).Value.ToString();
             string arg2 = ((IValueNode)FormatArgs[2].eval()).Value.ToString();
 
-            ret = new WordNode();
+            var ret = new WordNode();
             // An empty From returns the target unchanged, because string.Replace throws on an
             // empty search value. Matching is ordinal and case-sensitive.
             if (string.IsNullOrEmpty(arg1))
-                ((WordNode)ret).Value = arg0;
+                ret.Value = arg0;
             else
-                ((WordNode)ret).Value = arg0.Replace(arg1, arg2);
+                ret.Value = arg0.Replace(arg1, arg2);
 
             return ret;
         }

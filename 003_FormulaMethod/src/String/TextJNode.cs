@@ -95,8 +95,6 @@ fffffff 1/10000000秒
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // At most two arguments; both are read, so both are required.
             if (FormatArgs.Count > 2) { throw new System.ArgumentException();}
 
@@ -109,8 +107,8 @@ fffffff 1/10000000秒
             ci.DateTimeFormat.Calendar = new JapaneseCalendar();
 
             // 1985-02-20 with "gy/MM/dd" gives "昭和60/02/20".
-            ret = new WordNode();
-            ((WordNode)ret).Value = arg0.ToString(arg1,ci);
+            var ret = new WordNode();
+            ret.Value = arg0.ToString(arg1,ci);
 
             return ret;
         }

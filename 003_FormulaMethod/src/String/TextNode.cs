@@ -103,8 +103,6 @@ text(123.456 , ""#.00000"") = 123.456000
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // At most two arguments; the format at index 1 is always read, so it is required.
             if (FormatArgs.Count > 2) { throw new System.ArgumentException(); }
 
@@ -204,8 +202,8 @@ text(123.456 , ""#.00000"") = 123.456000
                 arg1 = ((decimal)((IValueNode)FormatArgs[0].eval()).Value).ToString(arg1);
             }
 
-            ret = new WordNode();
-            ((WordNode)ret).Value = arg1;
+            var ret = new WordNode();
+            ret.Value = arg1;
 
             return ret;
         }

@@ -93,8 +93,6 @@ fffffff 1/10000000秒
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // At most two arguments are accepted. Both the date and the format are then read
             // unconditionally, so a call with fewer than two fails on indexing.
             if (FormatArgs.Count > 2) { throw new System.ArgumentException();}
@@ -106,8 +104,8 @@ fffffff 1/10000000秒
 
             // The format string is passed straight to DateTime.ToString, so .NET custom format
             // rules apply, including its case-sensitive tokens.
-            ret = new WordNode();
-            ((WordNode)ret).Value = arg0.ToString(arg1);
+            var ret = new WordNode();
+            ret.Value = arg0.ToString(arg1);
 
             return ret;
         }

@@ -60,19 +60,16 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // Only one argument is allowed.
             if (FormatArgs.Count > 1) { throw new System.ArgumentException(); }
 
             // 引数を登録
-            ret = FormatArgs[0].eval();
             // string.Trim removes all Unicode whitespace at both ends, including full-width spaces
             // and line breaks.
-            string arg0 = ((IValueNode)ret).Value.ToString().Trim();
+            string arg0 = ((IValueNode)FormatArgs[0].eval()).Value.ToString().Trim();
 
-            ret = new WordNode();
-            ((WordNode)ret).Value = arg0;
+            var ret = new WordNode();
+            ret.Value = arg0;
 
             return ret;
         }

@@ -59,18 +59,15 @@ namespace FormulaMethod.String
         /// <returns>戻り値</returns>
         protected override INode execute()
         {
-            Formula.Node.INode ret = null;
-
             // Only one argument is allowed.
             if (FormatArgs.Count > 1) { throw new System.ArgumentException(); }
 
             // 引数を登録
-            ret = FormatArgs[0].eval();
             // Invariant casing keeps the result independent of the machine's culture settings.
-            string arg0 = ((IValueNode)ret).Value.ToString().ToUpperInvariant();
+            string arg0 = ((IValueNode)FormatArgs[0].eval()).Value.ToString().ToUpperInvariant();
 
-            ret = new WordNode();
-            ((WordNode)ret).Value = arg0;
+            var ret = new WordNode();
+            ret.Value = arg0;
 
             return ret;
         }
