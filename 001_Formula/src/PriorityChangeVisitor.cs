@@ -75,11 +75,11 @@ namespace Formula
                 {
                     // Depth-first over arguments; the first child that rearranges ends the whole
                     // pass.
-                    foreach (var currentNode in ((IFunctionNode)currentNode).Args)
+                    foreach (var arg in ((IFunctionNode)currentNode).Args)
                     {
                         var pv = new PriorityChangeVisitor();
                         pv.parentNode = this.currentNode;
-                        pv.currentNode = currentNode;
+                        pv.currentNode = arg;
                         if (pv.visit())
                             return true;
                     }

@@ -25,7 +25,7 @@ namespace Formula.Node
         {
             // Returns the highest ancestor in the chain of operator parents whose priority is not
             // below this node's, stopping at a non-operator parent or the root.
-            var parentNode = (INode)this;
+            INode parentNode = this;
             while (true)
             {
                 if (parentNode.ParentNode == null)
