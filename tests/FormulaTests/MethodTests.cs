@@ -67,6 +67,7 @@ namespace FormulaTests
         [InlineData("text(date(1995,2,2,23,0,3),\"yyyy/mm/dd hh:MM:ss am/pm\")", "1995/02/02 23:00:03 pm")]
         [InlineData("text(date(2015,5,4),\"mmmm dddd\")", "May Monday")]
         [InlineData("text(date(2020,1,2),\"gee\")", "R02")]
+        [InlineData("text(date(1800,1,2),\"yyyy/mm/dd\")", "1800/01/02")]
         [InlineData("text(date(2015,1,2,3,4,5),\"ss.ff\")", "05.00")]
         [InlineData("text(date(2015,1,2,3,4,5,45),\"ss.ff\")", "05.04")]
         [InlineData("textj(date(1985,2,20,23,0,3),\"gy/MM/dd-HH:mm:ss\")", "昭和60/02/20-23:00:03")]

@@ -193,7 +193,7 @@ text(123.456 , ""#.00000"") = 123.456000
                 if (arg1.Contains("A/P")) arg1 = arg1.Replace("A/P", baseTime.Hour < 12 ? "A" : "P");
                 arg1 = arg1.Replace("\uE000", monthNames[baseTime.Month - 1].Substring(0, 1)).Replace("\uE001", monthNames[baseTime.Month - 1]).Replace("\uE002", monthNames[baseTime.Month - 1].Substring(0, 3));
                 arg1 = arg1.Replace("\uE003", dayNames[(int)baseTime.DayOfWeek]).Replace("\uE004", dayNames[(int)baseTime.DayOfWeek].Substring(0, 3));
-                arg1 = arg1.Replace("\uE005", eraNames[eraNames.IndexOf(baseTime.ToString("gg", ci)) + 1]);
+                if (arg1.Contains("\uE005")) arg1 = arg1.Replace("\uE005", eraNames[eraNames.IndexOf(baseTime.ToString("gg", ci)) + 1]);
             }
             else if (arg0 is NumberNode)
             {
